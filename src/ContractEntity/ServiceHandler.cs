@@ -17,7 +17,7 @@ namespace DRAREZA.GIS.GisInterfaceIpc.ContractEntity
             {
                 if (string.IsNullOrEmpty(RelativeAddress))
                     return AbcFactory.BaseEndpointAddress().AbsoluteUri;
-                return AbcFactory.BaseEndpointAddress().AbsoluteUri + '/' + RelativeAddress;
+                return AbcFactory.BaseEndpointAddress().AbsoluteUri + RelativeAddress;
             }
         }
 
