@@ -31,11 +31,11 @@ namespace DRAREZA.GIS.GisInterfaceIpc.ContractEntity
 
 	    private void OnMessage(ServiceFactoryMessageEventArg e)
         {
-            EventHandler<ServiceFactoryMessageEventArg> x = Message;
-            if (x != null)
+            EventHandler<ServiceFactoryMessageEventArg> handler = Message;
+            if (handler != null)
                 try
                 {
-                    x(this, e);
+                    handler(this, e);
                 }
                 catch (Exception ex)
                 {
@@ -75,9 +75,8 @@ namespace DRAREZA.GIS.GisInterfaceIpc.ContractEntity
             if (host != null) throw new Exception("Service is already started. Call close first.");
             try
             {
-                var baseEndpointAddress = AbcFactory.BaseEndpointAddress();
                 // use service address without a relative address part
-                var baseAddresses = new[] {baseEndpointAddress};
+                var baseAddresses = new[] {AbcFactory.BaseEndpointAddress()};
                 host = new ServiceHost(typeof(T), baseAddresses);
                 host.AddServiceEndpoint(typeof (IIpcService), AbcFactory.CreateNamedPipeBinding(),
                                         RelativeAddress ?? string.Empty);
@@ -89,14 +88,14 @@ namespace DRAREZA.GIS.GisInterfaceIpc.ContractEntity
                     HttpHelpPageEnabled = false,
                     HttpsHelpPageEnabled = false
                 };
-                var serviceDebug2 = host.Description.Behaviors.Find<ServiceDebugBehavior>();
-                if (serviceDebug2 == null)
+                var existingServiceDebug = host.Description.Behaviors.Find<ServiceDebugBehavior>();
+                if (existingServiceDebug == null)
                 {
                     host.Description.Behaviors.Add(serviceDebug);
                 }
                 else
                 {
-                    serviceDebug2.IncludeExceptionDetailInFaults = true;
+                    existingServiceDebug.IncludeExceptionDetailInFaults = true;
                 }
 
                 host.Open();
