@@ -47,8 +47,7 @@ namespace DRAREZA.GIS.GisInterfaceIpc.ContractEntity
 
 		public static Uri BaseEndpointAddress()
 		{
-			var baseEndpointAddress = new Uri(@"net.pipe://localhost");
-			return baseEndpointAddress;
+			return new Uri(@"net.pipe://localhost");
 		}
 
 	}
